@@ -47,10 +47,9 @@ namespace BRASAZA
             // Each PLAN string becomes one row, split on commas into one tile per column; empty
             // cells stay in the list as Empty tiles.
             _tiles = Tile.CalculateTiles(_mapData.PLAN);
-            // CIL is used as read from the file, with no shift to zero, so the gold tile lands at
-            // row CIL.X and column CIL.Y; RefreshStats instead matches the finish one cell up and
-            // left of that.
-            _finish = new Tile { Coord = _mapData.CIL, Type = TileType.Finish };
+            // CIL counts from 1 with X the column and Y the row; Tile holds the row in X and the
+            // column in Y, so the goal is shifted to zero and swapped to the cell RefreshStats checks.
+            _finish = new Tile { Coord = new Coord { X = _mapData.CIL.Y - 1, Y = _mapData.CIL.X - 1 }, Type = TileType.Finish };
             _tiles.Add(_finish);
 
             var uiTiles = Tile.GenerateUITiles(_tiles);

@@ -36,9 +36,7 @@ namespace BRASAZA
                 catch (Exception ex)
                 {
                     MessageBox.Show($"There was an error reading the file.\r\nDetails:\r\n\r\n{ex.Message}", "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.No);
-                    // The error is shown and then rethrown, so a malformed file ends with an
-                    // unhandled exception rather than returning to the menu.
-                    throw;
+                    return;
                 }
 
                 // This window closes once the game window is shown; the game window opens a new

@@ -113,17 +113,18 @@ namespace BRASAZA
                 case TileType.Wall:
                     // A value of 0 drains all remaining energy, so an unnumbered wall or bomb ends
                     // the game unless safe mode undoes the step.
-                    _player.PacManData.E -= cell.Value != 0 ? cell.Value : _player.PacManData.E;
+                    var wallCost = cell.Value != 0 ? cell.Value : _player.PacManData.E;
+                    _player.PacManData.E -= wallCost;
                     LabelEnergy.Content = _player.PacManData.E.ToString();
                     if (_safeMode)
                     {
-                        // The cost was already subtracted above, so this checks whether a second
-                        // payment would go negative; refusal hands back the cost plus two through
-                        // UndoMovement.
-                        var r = _player.PacManData.E - cell.Value;
-                        if (r < 0 || cell.Value == 0)
+                        // The cost was already subtracted above, so this checks whether the step's
+                        // cost of one would leave less than 1; refusal hands back the cost plus two
+                        // through UndoMovement.
+                        var r = _player.PacManData.E - 1;
+                        if (r < 1 || cell.Value == 0)
                         {
-                            UndoMovement(cell);
+                            UndoMovement(wallCost);
                             return;
                         }
                     }
@@ -145,14 +146,15 @@ namespace BRASAZA
                     this.Close();
                     return;
                 case TileType.Bomb:
-                    _player.PacManData.E -= cell.Value != 0 ? cell.Value : _player.PacManData.E;
+                    var bombCost = cell.Value != 0 ? cell.Value : _player.PacManData.E;
+                    _player.PacManData.E -= bombCost;
                     LabelEnergy.Content = _player.PacManData.E.ToString();
                     if (_safeMode)
                     {
-                        var r = _player.PacManData.E - cell.Value;
-                        if (r < 0 || cell.Value == 0)
+                        var r = _player.PacManData.E - 1;
+                        if (r < 1 || cell.Value == 0)
                         {
-                            UndoMovement(cell);
+                            UndoMovement(bombCost);
                             return;
                         }
                     }
@@ -162,6 +164,7 @@ namespace BRASAZA
                     _player.PacManData.E -= 1;
                     break;
             }
+            LabelEnergy.Content = _player.PacManData.E.ToString();
 
             // Energy below 1 ends the game, checked after every tile effect, including steps onto
             // empty cells.
@@ -181,13 +184,12 @@ namespace BRASAZA
             }
         }
 
-        private void UndoMovement(Tile tile)
+        private void UndoMovement(int cost)
         {
             // The extra two here offsets the one charged for the step back in and the one charged
             // on the cell returned to, when that cell holds a wall.
-            _player.PacManData.E += tile.Value + 2;
-            // Reversing _lastDirection leaves it pointing backwards, so an unrecognized key after
-            // an undo moves the piece back again.
+            _player.PacManData.E += cost + 2;
+            // Reversing _lastDirection points it back at the cell the player came from.
             switch (_lastDirection)
             {
                 case Direction.East:
@@ -246,20 +248,22 @@ namespace BRASAZA
                 case Key.Right:
                     _lastDirection = Direction.East;
                     break;
-                default: break;
+                default: return;
             }
 
-            // Any other key repeats the last direction, so a move happens on every key press.
+            // Only the arrow keys get here, so each of their presses moves one step.
             Move();
         }
 
         private void Move()
         {
+            var row = (int)_playerObj.GetValue(Grid.RowProperty);
+            var column = (int)_playerObj.GetValue(Grid.ColumnProperty);
             switch (_lastDirection)
             {
                 case Direction.North:
-                    // Moves off the edge are ignored, but RefreshStats still runs and the current
-                    // cell's effect is applied again.
+                    // Moves off the edge are ignored, and RefreshStats does not run, so the current
+                    // cell's effect is not applied again.
                     if ((int)_playerObj.GetValue(Grid.RowProperty) != 0)
                     {
                         _playerObj.SetValue(Grid.RowProperty, (int)_playerObj.GetValue(Grid.RowProperty) - 1);
@@ -286,6 +290,8 @@ namespace BRASAZA
                 default: break;
             }
 
+            if (row == (int)_playerObj.GetValue(Grid.RowProperty) && column == (int)_playerObj.GetValue(Grid.ColumnProperty))
+                return;
             RefreshStats();
         }
 

@@ -106,7 +106,7 @@ namespace BRASAZA
                     _player.PacManData.E += cell.Value;
                     LabelEnergy.Content = _player.PacManData.E.ToString();
                     _tiles.Remove(cell);
-                    var foodCell = GetChildren(GameCanvasGrid, playerY, playerX);
+                    var foodCell = GetChildAt(GameCanvasGrid, playerY, playerX);
                     GameCanvasGrid.Children.Remove(foodCell);
                     _player.PacManData.E -= 1;
                     break;
@@ -121,8 +121,8 @@ namespace BRASAZA
                         // The cost was already subtracted above, so this checks whether the step's
                         // cost of one would leave less than 1; refusal hands back the cost plus two
                         // through UndoMovement.
-                        var r = _player.PacManData.E - 1;
-                        if (r < 1 || cell.Value == 0)
+                        var remaining = _player.PacManData.E - 1;
+                        if (remaining < 1 || cell.Value == 0)
                         {
                             UndoMovement(wallCost);
                             return;
@@ -151,15 +151,15 @@ namespace BRASAZA
                     LabelEnergy.Content = _player.PacManData.E.ToString();
                     if (_safeMode)
                     {
-                        var r = _player.PacManData.E - 1;
-                        if (r < 1 || cell.Value == 0)
+                        var remaining = _player.PacManData.E - 1;
+                        if (remaining < 1 || cell.Value == 0)
                         {
                             UndoMovement(bombCost);
                             return;
                         }
                     }
                     _tiles.Remove(cell);
-                    var bombCell = GetChildren(GameCanvasGrid, playerY, playerX);
+                    var bombCell = GetChildAt(GameCanvasGrid, playerY, playerX);
                     GameCanvasGrid.Children.Remove(bombCell);
                     _player.PacManData.E -= 1;
                     break;
@@ -306,7 +306,7 @@ namespace BRASAZA
             this.Close();
         }
 
-        private static UIElement GetChildren(Grid grid, int row, int column)
+        private static UIElement GetChildAt(Grid grid, int row, int column)
         {
             foreach (UIElement cell in grid.Children)
             {

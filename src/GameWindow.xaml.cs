@@ -85,8 +85,8 @@ namespace BRASAZA
             LabelEnergy.Content = _player.PacManData.E.ToString();
             // Tile coordinates are swapped relative to the grid: Coord.X holds the row and Coord.Y
             // the column, hence the crossed comparison below.
-            int playerX = ((int)_playerObj.GetValue(Grid.ColumnProperty));
-            int playerY = ((int)_playerObj.GetValue(Grid.RowProperty));
+            int playerX = (int)_playerObj.GetValue(Grid.ColumnProperty);
+            int playerY = (int)_playerObj.GetValue(Grid.RowProperty);
             // A cell with no tile entry, such as one whose food or bomb was already taken, is
             // treated as Empty.
             var cell = _tiles.FirstOrDefault(x => x.Coord.X == playerY && x.Coord.Y == playerX) == null 

@@ -63,9 +63,8 @@ namespace BRASAZA.Models
                     {
                         // Non-digit second characters leave Value at zero, which walls and bombs
                         // treat as full drain.
-                        var success = int.TryParse(tileData[1].ToString(), out int r);
-                        if (success)
-                            tile.Value = r;
+                        if (int.TryParse(tileData[1].ToString(), out int digit))
+                            tile.Value = digit;
                     }
                     list.Add(tile);
                 }
